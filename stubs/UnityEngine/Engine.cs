@@ -60,17 +60,14 @@ namespace UnityEngine {
 			Time.frameCount++;
 			Time.deltaTime = frameTime;
 			Time.time = Time.frameCount * frameTime;
-			foreach(MonoBehaviour behaviour in Live()) {
-				if(!behaviour.started && IsLive(behaviour)) {
-					behaviour.started = true;
-					behaviour.Call("Start", null);
+			foreach(string message in new[] { "Start", "Update", "FixedUpdate" }) {
+				foreach(MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>()) {
+					// Start once, before the first Update.
+					if(behaviour.enabled && behaviour.gameObject.activeInHierarchy && (message == "Start") != behaviour.started) {
+						behaviour.started = true;
+						behaviour.Call(message, null);
+					}
 				}
-			}
-			foreach(MonoBehaviour behaviour in Live()) {
-				if(IsLive(behaviour)) behaviour.Call("Update", null);
-			}
-			foreach(MonoBehaviour behaviour in Live()) {
-				if(IsLive(behaviour)) behaviour.Call("FixedUpdate", null);
 			}
 			foreach(Coroutine coroutine in coroutines.ToArray()) {
 				if(!coroutines.Contains(coroutine)) continue;
@@ -83,14 +80,6 @@ namespace UnityEngine {
 			foreach(Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) {
 				body.Move(frameTime);
 			}
-		}
-
-		private static MonoBehaviour[] Live() {
-			return Object.FindObjectsOfType<MonoBehaviour>();
-		}
-
-		private static bool IsLive(MonoBehaviour behaviour) {
-			return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
 		}
 
 		internal static void StartCoroutine(MonoBehaviour owner, string name, IEnumerator body) {

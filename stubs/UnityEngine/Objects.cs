@@ -31,9 +31,7 @@ namespace UnityEngine {
 		/// <summary>
 		/// The components of type T on objects active in the hierarchy.
 		/// </summary>
-		public static T[] FindObjectsOfType<T>() where T : Component {
-			return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
-		}
+		public static T[] FindObjectsOfType<T>() where T : Component => GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 	}
 
 	public class GameObject : Object {
@@ -41,7 +39,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 		private List<Component> components = new List<Component>();
-		private bool active = true;
 		private bool destroyed;
 
 		public GameObject(string name) {
@@ -51,13 +48,9 @@ namespace UnityEngine {
 			all.Add(this);
 		}
 
-		public bool activeSelf {
-			get { return active; }
-		}
+		public bool activeSelf { get; private set; } = true;
 
-		public bool activeInHierarchy {
-			get { return !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-		}
+		public bool activeInHierarchy => !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		/// <summary>
 		/// Becoming active in the hierarchy wakes it and its active children: Awake the first time,
@@ -65,14 +58,14 @@ namespace UnityEngine {
 		/// </summary>
 		public void SetActive(bool value) {
 			bool wasActive = activeInHierarchy;
-			active = value;
+			activeSelf = value;
 			if(!wasActive && activeInHierarchy) Wake();
 		}
 
 		private void Wake() {
 			foreach(Component component in components.ToArray()) Enable(component);
 			foreach(Transform child in transform.children.ToArray()) {
-				if(child.gameObject.active) child.gameObject.Wake();
+				if(child.gameObject.activeSelf) child.gameObject.Wake();
 			}
 		}
 
@@ -85,9 +78,7 @@ namespace UnityEngine {
 			if(behaviour != null && behaviour.enabled) component.Call("OnEnable", null);
 		}
 
-		public T AddComponent<T>() where T : Component, new() {
-			return (T)Attach(new T());
-		}
+		public T AddComponent<T>() where T : Component, new() => (T)Attach(new T());
 
 		private Component Attach(Component component) {
 			component.gameObject = this;
@@ -97,13 +88,9 @@ namespace UnityEngine {
 			return component;
 		}
 
-		public T GetComponent<T>() where T : Component {
-			return components.OfType<T>().FirstOrDefault();
-		}
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-		public T[] GetComponents<T>() where T : Component {
-			return components.OfType<T>().ToArray();
-		}
+		public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 
 		/// <summary>
 		/// Calls the method on each component that has it, whatever its access.
@@ -118,13 +105,9 @@ namespace UnityEngine {
 			}
 		}
 
-		public static GameObject Find(string name) {
-			return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		}
+		public static GameObject Find(string name) => all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
-		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			return all.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-		}
+		public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
 		internal void Forget() {
 			destroyed = true;
@@ -136,7 +119,7 @@ namespace UnityEngine {
 		/// Built inactive and woken by the caller, so no copied component wakes before its children exist.
 		/// </summary>
 		internal GameObject Copy(string copyName, Transform parent) {
-			GameObject copy = new GameObject(copyName) { tag = tag, active = false };
+			GameObject copy = new GameObject(copyName) { tag = tag, activeSelf = false };
 			copy.transform.parent = parent;
 			copy.transform.localPosition = transform.localPosition;
 			copy.transform.rotation = transform.rotation;
@@ -144,7 +127,7 @@ namespace UnityEngine {
 				if(component != transform) copy.Attach(component.Clone());
 			}
 			foreach(Transform child in transform.children) {
-				child.gameObject.Copy(child.name, copy.transform).active = child.gameObject.active;
+				child.gameObject.Copy(child.name, copy.transform).activeSelf = child.gameObject.activeSelf;
 			}
 			return copy;
 		}
@@ -156,45 +139,29 @@ namespace UnityEngine {
 
 		public GameObject gameObject { get; internal set; }
 
-		public Transform transform {
-			get { return gameObject.transform; }
-		}
+		public Transform transform => gameObject.transform;
 
-		public string tag {
-			get { return gameObject.tag; }
-		}
+		public string tag => gameObject.tag;
 
 		public override string name {
 			get { return gameObject.name; }
 			set { gameObject.name = value; }
 		}
 
-		public Rigidbody rigidbody {
-			get { return GetComponent<Rigidbody>(); }
-		}
+		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
-		public AudioSource audio {
-			get { return GetComponent<AudioSource>(); }
-		}
+		public AudioSource audio => GetComponent<AudioSource>();
 
-		public T GetComponent<T>() where T : Component {
-			return gameObject.GetComponent<T>();
-		}
+		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
-		public T[] GetComponents<T>() where T : Component {
-			return gameObject.GetComponents<T>();
-		}
+		public T[] GetComponents<T>() where T : Component => gameObject.GetComponents<T>();
 
 		/// <summary>
 		/// Its own components and those of its active children, and theirs.
 		/// </summary>
-		public T[] GetComponentsInChildren<T>() where T : Component {
-			return GetComponents<T>().Concat(transform.children.Where(c => c.gameObject.activeSelf).SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
-		}
+		public T[] GetComponentsInChildren<T>() where T : Component => GetComponents<T>().Concat(transform.children.Where(c => c.gameObject.activeSelf).SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
 
-		internal Component Clone() {
-			return (Component)MemberwiseClone();
-		}
+		internal Component Clone() => (Component)MemberwiseClone();
 
 		/// <summary>
 		/// Calls a message method by name, if this component has one; one that returns an
@@ -247,20 +214,14 @@ namespace UnityEngine {
 			}
 		}
 
-		public int childCount {
-			get { return children.Count; }
-		}
+		public int childCount => children.Count;
 
-		public Transform GetChild(int index) {
-			return children[index];
-		}
+		public Transform GetChild(int index) => children[index];
 
 		/// <summary>
 		/// A direct child by name, inactive ones too.
 		/// </summary>
-		public Transform Find(string name) {
-			return children.FirstOrDefault(c => c.name == name);
-		}
+		public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) {
 			Vector3 angles = rotation.eulerAngles;

@@ -71,11 +71,9 @@ namespace UnityEngine {
 			}
 			foreach(Coroutine coroutine in coroutines.ToArray()) {
 				if(!coroutines.Contains(coroutine)) continue;
-				if(!coroutine.owner.gameObject.activeInHierarchy) {
-					coroutines.Remove(coroutine);
-				} else if(coroutine.frame < Time.frameCount && Time.time >= coroutine.wakeAt - frameTime / 10 && !coroutine.Step()) {
-					coroutines.Remove(coroutine);
-				}
+				bool due = coroutine.frame < Time.frameCount && Time.time >= coroutine.wakeAt - frameTime / 10;
+				// A coroutine ends with its body, or when its object leaves the active hierarchy.
+				if(!coroutine.owner.gameObject.activeInHierarchy || due && !coroutine.Step()) coroutines.Remove(coroutine);
 			}
 			foreach(Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) {
 				body.Move(frameTime);

@@ -161,6 +161,11 @@ namespace UnityEngine {
 		/// </summary>
 		public T[] GetComponentsInChildren<T>() where T : Component => GetComponents<T>().Concat(transform.children.Where(c => c.gameObject.activeSelf).SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
 
+		/// <summary>
+		/// A method of this component by name, whatever its access, as the engine finds its messages.
+		/// </summary>
+		internal MethodInfo Method(string methodName) => GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
 		internal Component Clone() => (Component)MemberwiseClone();
 
 		/// <summary>
@@ -168,7 +173,7 @@ namespace UnityEngine {
 		/// IEnumerator runs as a coroutine, as the engine does.
 		/// </summary>
 		internal bool Call(string methodName, object value) {
-			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo method = Method(methodName);
 			if(method == null) return false;
 			object result = method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
 			if(result is IEnumerator) ((MonoBehaviour)this).StartCoroutine((IEnumerator)result);
@@ -186,8 +191,7 @@ namespace UnityEngine {
 		}
 
 		public void StartCoroutine(string methodName) {
-			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			Engine.StartCoroutine(this, methodName, (IEnumerator)method.Invoke(this, null));
+			Engine.StartCoroutine(this, methodName, (IEnumerator)Method(methodName).Invoke(this, null));
 		}
 
 		public void StopCoroutine(string methodName) {

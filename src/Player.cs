@@ -147,6 +147,7 @@ public class Player : MonoBehaviour {
 			bomb.transform.localPosition = transform.localPosition;
 			bomb.SetActive(true);
 			StopCoroutine("powerUpTimeout");
+			StopCoroutine("powerUpFireTimeout");
 			resetPlayerSprite();
 			// Dying gives one upward kick before the character falls.
 			rigidbody.velocity = new Vector3(0,LevelManager.instance().jumpVelocity ,0);

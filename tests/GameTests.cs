@@ -188,6 +188,10 @@ public class GameTests {
 		Assert.DoesNotContain("gameover", State());
 		Run("wait 3");
 		Assert.False(Child("Fire").gameObject.activeSelf);
+		Run("wait 2");
+		Take(PowerUp.powerUps.Fire);
+		Run("wait 3.2", "touch Floor", "wait 3");
+		Assert.Contains("anim=gameover", State());
 	}
 
 	[Fact]

@@ -7,9 +7,8 @@ public class Utils : MonoBehaviour {
 	/// Picks uniformly among the declared values, because the integer Range max is exclusive.
 	/// </summary>
 	public static T GetRandomEnum<T>(){
-		System.Array A = System.Enum.GetValues(typeof(T));
-		T V = (T)A.GetValue(UnityEngine.Random.Range(0,A.Length));
-		return V;
+		System.Array values = System.Enum.GetValues(typeof(T));
+		return (T)values.GetValue(UnityEngine.Random.Range(0,values.Length));
 	}
 	
 	public static void destroyGameObjectsWithTag(string tag) {

@@ -50,9 +50,9 @@ public class Player : MonoBehaviour {
 		// them and resetPlayerSprite restores them. This must happen before reset(), which calls
 		// resetPlayerSprite.
 		spritePrefixNormal = GetComponent<UISpriteAnimation>().namePrefix;
-		UISprite temp = GetComponent<UISprite>();
-		normalSpriteWidth = temp.width;
-		normalSpriteHeight = temp.height;
+		UISprite sprite = GetComponent<UISprite>();
+		normalSpriteWidth = sprite.width;
+		normalSpriteHeight = sprite.height;
 
 		SphereCollider sphereCollider = GetComponent<SphereCollider>();
 		normalColliderCenter = sphereCollider.center;

@@ -26,20 +26,20 @@ public class Sliders : MonoBehaviour {
 	/// only when Player.reset next runs.
 	/// </summary>
 	public void OnChange() {
-		float vel = GetComponent<UISlider>().value;
-		transform.Find("Value").GetComponent<UILabel>().text = (vel * maxValue).ToString("F2");
+		float sliderValue = GetComponent<UISlider>().value;
+		transform.Find("Value").GetComponent<UILabel>().text = (sliderValue * maxValue).ToString("F2");
 		switch(config) {
 		case configs.Gravity:
-			levelManager.gravity = vel * maxValue;
+			levelManager.gravity = sliderValue * maxValue;
 			break;
 		case configs.Jump:
-			levelManager.jumpVelocity = vel * maxValue;
+			levelManager.jumpVelocity = sliderValue * maxValue;
 			break;
 		case configs.Speed:
-			levelManager.gameSpeed = vel * maxValue;
+			levelManager.gameSpeed = sliderValue * maxValue;
 			break;
 		case configs.TowerDelay:
-			levelManager.towerDelay = vel * maxValue;
+			levelManager.towerDelay = sliderValue * maxValue;
 			break;
 		}
 	}

@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, then the rules they rest on: each on a fresh scene from
-/// example/, run with the start's own commands.
+/// One test for each thing a player or tester does, then the rules they rest on: each on a fresh
+/// scene from example/, run with the start's own commands.
 /// </summary>
 public class GameTests {
 	private readonly StringWriter output = new StringWriter();
